@@ -1,0 +1,73 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the display settings for LeaderboardManager to read through the getters below; it does no
+/// drawing itself.
+/// </summary>
+public class LeaderboardInit : MonoBehaviour
+{
+    protected static LeaderboardInit _Instance = null;
+    public static LeaderboardInit Instance
+    {
+        get { return _Instance; }
+    }
+
+    [Tooltip("Main content with all scores objects.")]
+    [SerializeField]
+    private GameObject content;
+
+    [SerializeField]
+    private string userName;
+
+    [SerializeField]
+    private string userScore;
+
+    [Tooltip("How many entries do you want? OVER9000!")]
+    [SerializeField]
+    private int maxEntries;
+
+    [SerializeField]
+    private Color yourScoreColorNickname;
+
+    private LeaderboardManager _leaderboardManager;
+
+    private void Awake()
+    {
+        if (_Instance == null)
+            _Instance = this;
+    }
+    
+    void Start()
+    {
+        // Assumes LeaderboardManager has set its Instance in its own Awake; if none exists this
+        // throws.
+        _leaderboardManager = LeaderboardManager.Instance;
+
+        _leaderboardManager.ShowLeaderboard();
+    }
+
+    public GameObject Content()
+    {
+        return content;
+    }
+
+    public string UserName()
+    {
+        return userName;
+    }
+
+    public string UserScore()
+    {
+        return userScore; 
+    }
+
+    public int MaxEntries()
+    {
+        return maxEntries;
+    }
+
+    public Color ColorNickname()
+    {
+        return yourScoreColorNickname;
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+
+namespace Spine.Unity {
+	[RequireComponent(typeof(SkeletonUtilityBone))]
+	[ExecuteInEditMode]
+	public abstract class SkeletonUtilityConstraint : MonoBehaviour {
+		protected SkeletonUtilityBone utilBone;
+		protected SkeletonUtility skeletonUtility;
+
+		public abstract void DoUpdate();
+
+		/// <summary>
+		/// Looks up the SkeletonUtility on this object or a parent each enable; OnDisable
+		/// unregisters from that same instance.
+		/// </summary>
+		protected virtual void OnEnable () {
+			utilBone = GetComponent<SkeletonUtilityBone>();	
+			skeletonUtility = transform.GetComponentInParent<SkeletonUtility>();
+			skeletonUtility.RegisterConstraint(this);
+		}
+
+		protected virtual void OnDisable () {
+			skeletonUtility.UnregisterConstraint(this);
+		}
+
+	}
+}
