@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the display settings for LeaderboardManager to read through the getters below; it does no
+/// Holds the display settings for Leaderboard to read through the getters below; it does no
 /// drawing itself.
 /// </summary>
 public class LeaderboardInit : MonoBehaviour
@@ -29,7 +29,7 @@ public class LeaderboardInit : MonoBehaviour
     [SerializeField]
     private Color yourScoreColorNickname;
 
-    private LeaderboardManager _leaderboardManager;
+    private Leaderboard _leaderboardManager;
 
     private void Awake()
     {
@@ -39,9 +39,9 @@ public class LeaderboardInit : MonoBehaviour
     
     void Start()
     {
-        // Assumes LeaderboardManager has set its Instance in its own Awake; if none exists this
+        // Assumes Leaderboard has set its Instance in its own Awake; if none exists this
         // throws.
-        _leaderboardManager = LeaderboardManager.Instance;
+        _leaderboardManager = Leaderboard.Instance;
 
         _leaderboardManager.ShowLeaderboard();
     }

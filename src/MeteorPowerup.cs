@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing.MiniJSON;
 
 public class MeteorPowerup : PickupBase, IPooled {
     [SerializeField] private GameObject meteorsPrefab;

@@ -1,4 +1,3 @@
-using UnityEngine.Purchasing.MiniJSON;
 using UnityEngine;
 
 public class Redneck : MonoBehaviour {

@@ -24,5 +24,6 @@ public class SpeedPowerup : PowerupScript {
         var slider = chicken.GetComponent<SlideCollisionResolver>();
         if (slider != null)
             Destroy(slider);
+        GameObject.Find("GameplayStats").GetComponent<GameplayStats>().PowerupDeactivated(gameObject.name);
     }
 }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HitSounds : MonoBehaviour {
+    public AudioClip powerup;
+    public AudioClip hitSound;
+}

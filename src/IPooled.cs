@@ -1,0 +1,3 @@
+public interface IPooled {
+    void OnSpawn(ObjectPool pool);
+}
