@@ -26,8 +26,8 @@ public class SceneJobTests : SceneTest {
         Text[] rows = Scene.Leaderboard();
         Engine.Step();
         Leaderboard.Instance.InsertScore(50);
-        Leaderboard.Instance.AddScore();
         Leaderboard.Instance.ShowLeaderboard();
+        Leaderboard.Instance.AddScore();
         Assert.Equal(platform == RuntimePlatform.Android ? 1 : 0, Logged("Play Games active"));
         Assert.Equal(2, Logged("Score added!"));
         Assert.Equal(new[] { Environment.UserName, "50m", null }, rows.Take(3).Select(t => t.text));
