@@ -10,7 +10,7 @@ using System.Runtime.CompilerServices;
 namespace UnityEngine {
     public static class Engine {
         internal const float FrameTime = 0.02f;
-        private const BindingFlags AllFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        private const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         private class Routine {
             public MonoBehaviour owner;
@@ -72,7 +72,7 @@ namespace UnityEngine {
         /// <summary>Sets a serialized field by name, as a scene file would.</summary>
         public static void Set(object target, string field, object value) {
             for (Type t = target.GetType(); t != null; t = t.BaseType) {
-                FieldInfo f = t.GetField(field, AllFields);
+                FieldInfo f = t.GetField(field, Declared);
                 if (f == null) continue;
                 f.SetValue(target, f.FieldType.IsPrimitive ? Convert.ChangeType(value, f.FieldType) : value);
                 return;
@@ -98,7 +98,7 @@ namespace UnityEngine {
         internal static void Send(Component target, string message, params object[] args) {
             if (!(target is MonoBehaviour) || !target.Alive) return;
             for (Type t = target.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
-                MethodInfo m = t.GetMethods(AllFields).FirstOrDefault(x => x.Name == message && x.GetParameters().Length == args.Length);
+                MethodInfo m = t.GetMethods(Declared).FirstOrDefault(x => x.Name == message && x.GetParameters().Length == args.Length);
                 if (m == null) continue;
                 object result = m.Invoke(target, args);
                 if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)target, routine);
@@ -233,7 +233,7 @@ namespace UnityEngine {
             }
             foreach (var pair in copies) {
                 for (Type t = pair.Key.GetType(); t != typeof(object); t = t.BaseType) {
-                    foreach (FieldInfo f in t.GetFields(AllFields)) f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), copies));
+                    foreach (FieldInfo f in t.GetFields(Declared)) f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), copies));
                 }
                 if (pair.Value is Behaviour b) b.awoken = b.started = false;
             }
