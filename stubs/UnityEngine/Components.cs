@@ -70,7 +70,7 @@ namespace UnityEngine {
         public static void Log(object message) { Console.WriteLine(message); }
     }
 
-    public enum RuntimePlatform { LinuxPlayer, LinuxEditor, WindowsPlayer, WindowsEditor, OSXPlayer, OSXEditor, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, WindowsEditor, OSXPlayer, OSXEditor, Android, IPhonePlayer }
 
     public static class Application {
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;

@@ -176,8 +176,8 @@ namespace UnityEngine {
                     SendAll(a.gameObject, "OnTriggerEnter2D", b);
                     SendAll(b.gameObject, "OnTriggerEnter2D", a);
                 } else {
-                    SendAll(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject, collider = b });
-                    SendAll(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject, collider = a });
+                    SendAll(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
+                    SendAll(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
                 }
             }
             foreach (var (a, b) in contacts.Where(p => !now.Contains(p) && !now.Contains((p.Item2, p.Item1)))) {

@@ -58,7 +58,7 @@ namespace UnityEngine {
         private static System.Random generator = new System.Random();
 
         public static float value { get { return (float)generator.NextDouble(); } }
-        public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
+        public static int Range(int min, int max) { return generator.Next(min, max); }
     }
 
     public static class Time {

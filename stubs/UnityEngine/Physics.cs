@@ -39,7 +39,6 @@ namespace UnityEngine {
 
     public class Collision2D {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
     }
 
     public static class Physics2D {
@@ -59,7 +58,7 @@ namespace UnityEngine {
 
     public static class LayerMask {
         private static readonly Dictionary<string, int> layers = new Dictionary<string, int> {
-            { "Default", 0 }, { "Pickup", 8 }, { "Wall", 9 }, { "Enemy", 11 }, { "Trap", 12 }
+            { "Pickup", 8 }, { "Wall", 9 }, { "Enemy", 11 }, { "Trap", 12 }
         };
 
         public static int GetMask(params string[] layerNames) {
