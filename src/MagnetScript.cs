@@ -10,8 +10,7 @@ public class MagnetScript : PowerupScript {
         Collider2D[] colliders = Physics2D.OverlapCircleAll(center, radius, LayerMask.GetMask("Pickup"));
 
         for (int i = 0; i < colliders.Length; i++) {
-            GameObject go = colliders[i].gameObject;
-            MovePickup(go);
+            MovePickup(colliders[i].gameObject);
         }
 
         base.Update();

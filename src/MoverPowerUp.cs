@@ -16,7 +16,7 @@ public class MoverPowerUp : PickupBase, IPooled {
         // Counted only after the gate passes, so blocked touches are not counted as uses.
         GameObject.Find("GameplayStats").GetComponent<GameplayStats>().mowersUsed++;
 
-        GameObject mover = Instantiate<GameObject>(moverPrefab);
+        Instantiate<GameObject>(moverPrefab);
         gameObject.SetActive(false);
 
         AudioSource sfx = GameObject.Find("SFX").GetComponent<AudioSource>();

@@ -51,8 +51,8 @@ public class PowerUP : MonoBehaviour, IPooled
     protected void ShowPopup()
     {
         PopupController popupController = GameObject.Find("UICanvas").GetComponent<PopupController>();
-        Sprite _sprite = this.GetComponent<SpriteRenderer>().sprite;
-        popupController.ShowPowerupPopup(_sprite);
+        Sprite sprite = this.GetComponent<SpriteRenderer>().sprite;
+        popupController.ShowPowerupPopup(sprite);
     }
     // Start is called before the first frame update
     void Start()

@@ -29,7 +29,7 @@ public class SquirrelPowerup : PickupBase, IPooled {
       return;
     }
     var go = Camera.main.gameObject;
-    var squirrels = GameObject.Instantiate(squirrelsPrefab) as GameObject;
+    var squirrels = GameObject.Instantiate(squirrelsPrefab);
     squirrels.name = squirrelsPrefab.name;
     // Parenting to the main camera with worldPositionStays false keeps the spawned squirrels at
     // their prefab offset relative to the view.
